@@ -1,0 +1,105 @@
+using UnityEngine;
+
+public class AskForReview : MonoBehaviour
+{
+    public static AskForReview Instance { get; private set; }
+    private bool _isRateClicked;
+    private bool _isDontAskClicked;
+    private bool _isReminMeClicked;
+
+    /// <summary>
+    /// Keeps one instance across scene loads: a later copy finds the earlier one and destroys
+    /// itself.
+    /// </summary>
+    public void Awake()
+    {
+        DontDestroyOnLoad(this);
+        if (FindObjectsOfType(GetType()).Length > 1)
+        {
+            Destroy(gameObject);
+        }
+        else
+        {
+            Instance = this;
+        }
+    }
+
+    void Start () {
+    }
+	
+    public void Ask()
+    {
+    }
+
+	private void EtceteraManagerOnAlertButtonClickedEvent(string s)
+	{
+		int k = 0;
+		// An empty language selects the English button labels; any other value matches the second
+		// label set.
+		if (SplashController._language == string.Empty)
+		{		
+			switch (s)
+			{
+				// Each button acts at most once per instance; rating adds 10 coins and saves
+				// straight away.
+				case "Yes, rate it!":
+					if (_isRateClicked)
+					{
+						return;
+					}
+					_isRateClicked = true;
+		            k = 1;
+					PlayerInfo.instance.coin = PlayerInfo.instance.coin + 10;
+		            PlayerInfo.instance.Save();
+					break;
+				case "Don't ask again":
+					if (_isDontAskClicked)
+					{
+						return;
+					}
+					_isDontAskClicked = true;
+		            k = 2;
+					break;
+				case "Remind me later":
+					if (_isReminMeClicked)
+					{
+						return;
+					}
+					k = 3;
+					_isReminMeClicked = true;
+					break;
+			}
+		}
+		else
+		{
+			// Same rules as above with the second set of labels; a label matching no case does
+			// nothing.
+			switch (s)
+			{
+		        case "Р”Р°, РћС†РµРЅРёС‚СЊ РµРіРѕ!":
+		            if (_isRateClicked) {
+		                 return;
+		            }
+		            _isRateClicked = true;
+		            k = 1;
+		            PlayerInfo.instance.coin = PlayerInfo.instance.coin + 10;
+		            PlayerInfo.instance.Save();
+		            break;
+		        case "РќРµ СЃРїСЂР°С€РёРІР°С‚СЊ Р±РѕР»СЊС€Рµ":
+		            if (_isDontAskClicked) {
+		                 return;
+		            }
+		            _isDontAskClicked = true;
+		            k = 2;
+		            break;
+		        case "РќР°РїРѕРјРЅРёС‚СЊ РїРѕР·Р¶Рµ":
+		            if (_isReminMeClicked) {
+		                 return;
+		            }
+		            k = 3;
+		            _isReminMeClicked = true;
+		            break;
+			}
+		}
+	}
+}
