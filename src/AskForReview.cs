@@ -25,10 +25,23 @@ public class AskForReview : MonoBehaviour
     }
 
     void Start () {
+        EtceteraManager.alertButtonClickedEvent += EtceteraManagerOnAlertButtonClickedEvent;
     }
 	
+    /// <summary>
+    /// Shows the native alert with the buttons of the current language, unless the player already
+    /// rated or asked not to be asked again.
+    /// </summary>
     public void Ask()
     {
+        if (_isRateClicked || _isDontAskClicked)
+        {
+            return;
+        }
+        string[] buttons = SplashController._language == string.Empty
+            ? new string[] { "Yes, rate it!", "Don't ask again", "Remind me later" }
+            : new string[] { "Р”Р°, РћС†РµРЅРёС‚СЊ РµРіРѕ!", "РќРµ СЃРїСЂР°С€РёРІР°С‚СЊ Р±РѕР»СЊС€Рµ", "РќР°РїРѕРјРЅРёС‚СЊ РїРѕР·Р¶Рµ" };
+        EtceteraBinding.showAlertWithTitleMessageAndButtons(Localizator.node["KEY_RateTitle"].Value, Localizator.node["KEY_RateMessage"].Value, buttons);
     }
 
 	private void EtceteraManagerOnAlertButtonClickedEvent(string s)

@@ -123,6 +123,11 @@ public class GameOverView : MonoBehaviour
 		{
 			UnityEngine.Application.LoadLevel("Menu");
 		};
+
+		restartButton.ButtonPressedEvent += delegate
+		{
+			RestartLevelClicked();
+		};
 		
 		shopButton.ButtonPressedEvent += delegate {
 			// isReturnFromMenu is false only for campaign; every other mode returns through the

@@ -7,7 +7,7 @@ public class GrenadeController : MonoBehaviour
     /// </summary>
     private const float angle = 45;
 
-    private Cell cell;
+    protected Cell cell;
 
 	private bool paused = false;
 	private bool savedState = false;

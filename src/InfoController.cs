@@ -20,9 +20,13 @@ public class InfoController : MonoBehaviour {
 	private static tk2dButton.ButtonHandlerDelegate hk;
 	
 	void OnEnable () {
+		AmazonIAPManager.purchaseFailedEvent += purchaseFailed;
+		AmazonIAPManager.purchaseCancelledEvent += purchaseCancelled;
 	}
 	
 	void OnDisable () {
+		AmazonIAPManager.purchaseFailedEvent -= purchaseFailed;
+		AmazonIAPManager.purchaseCancelledEvent -= purchaseCancelled;
 	}
 	
 	/// <summary>

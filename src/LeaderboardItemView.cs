@@ -59,6 +59,7 @@ public class LeaderboardItemView : MonoBehaviour
 		if(_friendInfo.avatar == null)
 		{
 			SetPhoto(defaultAvatar);
+			StartCoroutine(LoadPhoto(_friendInfo.pictureUrl));
 		}
 		else
 		{

@@ -37,6 +37,7 @@ public class LeaderboardListController : MonoBehaviour, MGListController
 	public void Awake()
 	{
 		instance = this;
+		PlayerInfo.instance.faceboolEvent += OnFacebookFriendsChange;
 		
 		initFriends();
 	}

@@ -42,7 +42,7 @@ public class PlaneController : MonoBehaviour
     private PlaneState currentState = new PlaneState();
     private PlaneState savedState = new PlaneState();
 
-    public event Action OnPlaneAppear;
+    public event System.Action OnPlaneAppear;
     private bool inZone;
     
     private float timer;

@@ -135,8 +135,6 @@ public class SwipeAndPinchZoom : MonoBehaviour
 		FingerGestures.OnDragEnd += FingerGestures_OnDragEnd;
 		FingerGestures.OnDragMove += FingerGestures_OnDragMove;
 		FingerGestures.OnDoubleTap += FingerGestures_OnDoubleTap;
-		FingerGestures.OnDragMove += FingerGestures_OnDragMove;
-		FingerGestures.OnPinchMove += FingerGestures_OnPinchMove;
 		FingerGestures.OnPinchMove += FingerGestures_OnPinchMove;
 		FingerGestures.OnTwoFingerDragMove += FingerGestures_OnTwoFingerDragMove;
 
@@ -153,7 +151,6 @@ public class SwipeAndPinchZoom : MonoBehaviour
 		FingerGestures.OnDragEnd -= FingerGestures_OnDragEnd;
 		FingerGestures.OnDoubleTap -= FingerGestures_OnDoubleTap;
 		FingerGestures.OnDragMove -= FingerGestures_OnDragMove;
-		FingerGestures.OnPinchMove -= FingerGestures_OnPinchMove;
 		FingerGestures.OnPinchMove -= FingerGestures_OnPinchMove;
 		FingerGestures.OnTwoFingerDragMove -= FingerGestures_OnTwoFingerDragMove;
 

@@ -1,0 +1,4 @@
+public interface IChangeSliderListener
+{
+	void ChangeSliderValue(float value);
+}

@@ -1,0 +1,4 @@
+public interface IDealloc
+{
+	void dealloc();
+}

@@ -1,0 +1,6 @@
+public class Level
+{
+	public int levelNumber;
+	public LevelState state;
+	public bool LevelFailedSecondTime;
+}
