@@ -51,7 +51,7 @@ public static class Scenes
 
 		GameObject ui = Make("UiController");
 		GameObject popup = Make("AchievementPopup", ui);
-		Animation animation = Add<Animation>(popup);
+		Animation animation = Add<Animation>(popup, "playAutomatically", false);
 		animation.AddClip(new AnimationClip("show", 1.5f), "show");
 		Add<AchievementPopupView>(popup, "_icon", Sprite(popup, "icon"), "_name", Text(popup, "name"));
 		Add<UiController>(ui, "achievementPopup", popup.GetComponent<AchievementPopupView>());
@@ -93,7 +93,7 @@ public static class Scenes
 		Add<AnimationBehaviour>(mainCamera, "_animationHandler", handler);
 
 		GameObject uiCamera = Make("UICamera", null, new Vector3(1000f, 0f, 0f));
-		uiCamera.AddComponent<Camera>();
+		uiCamera.AddComponent<Camera>().orthographic = true;
 		GameObject dimmer = Make("dimmer", uiCamera, new Vector3(0f, 0f, 1f));
 		Add<UICameraFade>(uiCamera, "dimmer", Add<tk2dSprite>(dimmer));
 
@@ -166,7 +166,7 @@ public static class Scenes
 	{
 		GameObject camera = Make("MenuCamera");
 		camera.tag = "MainCamera";
-		camera.AddComponent<Camera>();
+		camera.AddComponent<Camera>().orthographic = true;
 		GameObject menu = Make("UiMenuController", camera, new Vector3(0f, 0f, 5f));
 		Add<UiMenuController>(menu, "superShop", Hidden(Make("superShop", menu)), "shop", Hidden(Make("shop", menu)), "inventory", Hidden(Make("inventory", menu)), "map", Hidden(Make("map", menu)));
 		Add<InfoController>(menu, "openSuperShop", Button(menu, "openSuperShop", 0));

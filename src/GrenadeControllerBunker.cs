@@ -1,14 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// The bunker's grenade is kept for the next throw: a hit parks it off the field instead of
-/// destroying it.
+/// The bunker's grenade is kept for the next throw: a hit parks it back at its bunker, off the
+/// field, instead of destroying it.
 /// </summary>
 public class GrenadeControllerBunker : GrenadeController
 {
 	public override void hit()
 	{
-		transform.position = new Vector3(100.0f, 100.0f, 100.0f);
+		transform.localPosition = Vector3.zero;
 		rigidbody.isKinematic = true;
 		rigidbody.velocity = Vector3.zero;
 

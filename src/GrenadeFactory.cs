@@ -10,7 +10,8 @@ public class GrenadeFactory
 	public GrenadeControllerBunker createBunkerGrenade(Transform bunker)
 	{
 		GameObject grenade = new GameObject("grenade");
-		grenade.transform.position = bunker.position;
+		grenade.transform.parent = bunker;
+		grenade.transform.localPosition = Vector3.zero;
 		grenade.AddComponent<BoxCollider>().size = new Vector3(0.2f, 0.2f, 0.2f);
 		grenade.AddComponent<Rigidbody>().isKinematic = true;
 		return grenade.AddComponent<GrenadeControllerBunker>();
