@@ -25,10 +25,9 @@ public static class Scenes
 		names.AddRange(System.Enum.GetNames(typeof(AchievementType)));
 		atlas.spriteNames = names.ToArray();
 		Host.RegisterAsset("Atlasses/SapperData/data", atlas);
-		GameObject bodyPart = Make("BodyPartPrefab");
+		GameObject bodyPart = Prefab("BodyPartPrefab");
 		Add<tk2dSprite>(bodyPart, "Collection", atlas).renderer.sharedMaterial = new Material("atlas0 material");
-		Object.DontDestroyOnLoad(bodyPart);
-		roots.Remove(bodyPart);
+		Object.DontDestroyOnLoad(bodyPart.transform.parent.gameObject);
 		Host.RegisterAsset("Prefabs/BodyPartPrefab", bodyPart);
 	}
 
@@ -64,10 +63,9 @@ public static class Scenes
 		player.tag = "Player";
 		player.AddComponent<BoxCollider>().size = new Vector3(0.6f, 1f, 0.6f);
 		player.AddComponent<Rigidbody>().isKinematic = true;
-		GameObject hitText = Make("HitText");
+		GameObject hitText = Prefab("HitText");
 		Add<tk2dTextMesh>(hitText);
 		Add<HitTextController>(hitText);
-		roots.Remove(hitText);
 		Add<Player>(player, "hitTextPrefab", hitText);
 		PlayerController playerController = Add<PlayerController>(player);
 		GameObject model = Make("model", player);
@@ -174,8 +172,7 @@ public static class Scenes
 		Add<UiBuilder>(uiBuilder, "waitBack", Hidden(Make("waitBack", uiBuilder)));
 		Add<MoreGames>(menu, "buttonMoreGames", Button(menu, "moreGames", 1), "buttonSubscribe", Button(menu, "subscribe", 2), "buttonRare", Button(menu, "rare", 3));
 
-		GameObject row = Make("LeaderboardRow");
-		roots.Remove(row);
+		GameObject row = Prefab("LeaderboardRow");
 		GameObject invite = Make("invite", row);
 		Add<LeaderboardItemView>(row, "photoSprite", Materials(Make("photo", row), "photo"), "nameText", Text(row, "name"), "positionText", Text(row, "position"),
 			"scoreText", Text(row, "score"), "backgroundSprite", Add<tk2dSlicedSprite>(Make("background", row)), "inviteButton", Add<tk2dButton>(invite),
@@ -225,6 +222,16 @@ public static class Scenes
 			Host.Set(component, (string)fields[i], fields[i + 1]);
 		}
 		return component;
+	}
+
+	/// <summary>
+	/// A prefab asset: kept under an inactive holder, so it never runs; its clones do.
+	/// </summary>
+	private static GameObject Prefab(string name)
+	{
+		GameObject holder = new GameObject("Prefabs");
+		holder.SetActive(false);
+		return Make(name, holder);
 	}
 
 	public static void Wake()

@@ -35,7 +35,6 @@ public class Player : MonoBehaviour
 	{
 		scores[type] = getScore(type) + score;
 		GameObject hitText = Instantiate(hitTextPrefab, transform.position + Vector3.up, hitTextPrefab.transform.rotation) as GameObject;
-		hitText.SetActive(true);
 		hitText.GetComponent<HitTextController>().SetText(score);
 	}
 
