@@ -60,6 +60,7 @@ public class ViewTests : GameTest
 
 		Click(Button(Find<WinView>(), "restartButton"));
 		Assert.Equal("Game2", Application.loadedLevelName);
+		Assert.True(game == null);
 		Assert.Equal(0, GameFacade.instance.playerController.cell.GlobalRow);
 	}
 
@@ -95,6 +96,7 @@ public class ViewTests : GameTest
 
 		Click(Button(view, "restartButton"));
 		Assert.Equal("Game2", Application.loadedLevelName);
+		Assert.True(game == null);
 		GameFacade.instance.playerController.hit(3);
 		Host.Step(Frame);
 		Assert.Contains("FAIL_LEVEL_NOT_FIRST_TIME_2", FlurryAgent.Instance.events);
