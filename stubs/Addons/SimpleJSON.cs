@@ -1,4 +1,4 @@
-// Stand-in for SimpleJSON: JSONNode (Parse, this[key], this[index], Value), handing on to System.Text.Json.
+// Stand-in for SimpleJSON: JSONNode (Parse, this[key], Value), handing on to System.Text.Json.
 using System.Text.Json;
 using System.Text.Json.Nodes;
 
@@ -6,7 +6,7 @@ namespace SimpleJSON
 {
     public class JSONNode
     {
-        readonly JsonNode node;   // null: a missing key or index, or a JSON null
+        readonly JsonNode node;   // null: a missing key, or a JSON null
 
         JSONNode(JsonNode node) { this.node = node; }
 
@@ -19,11 +19,6 @@ namespace SimpleJSON
         public JSONNode this[string key]
         {
             get { JsonNode v = null; (node as JsonObject)?.TryGetPropertyValue(key, out v); return new JSONNode(v); }
-        }
-
-        public JSONNode this[int index]
-        {
-            get { var a = node as JsonArray; return new JSONNode(a != null && index >= 0 && index < a.Count ? a[index] : null); }
         }
 
         // The string itself, a number or bool as its text, "" for a missing node.

@@ -8,7 +8,6 @@ using System.Text.Json;
 
 namespace UnityEngine;
 
-public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
 
 public static class Application
 {
@@ -20,11 +19,8 @@ public static class Application
     }
     public static string loadedLevelName = "";
     public static int loadedLevel;
-    public static bool isEditor => false;
-    public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
     public static void LoadLevel(string name) => Host.LoadLevel(name);
     public static void LoadLevel(int index) => Host.LoadLevel(index);
-    public static void Quit() { }
 }
 
 // Kept as JSON in playerprefs.json under persistentDataPath; values typed by a prefix (i, f, s).
@@ -52,15 +48,6 @@ public static class PlayerPrefs
     public static int GetInt(string key) => GetInt(key, 0);
     public static int GetInt(string key, int defaultValue) { string v = Get(key, 'i'); return v == null ? defaultValue : int.Parse(v); }
     public static void SetInt(string key, int value) => Put(key, "i" + value);
-    public static float GetFloat(string key) => GetFloat(key, 0f);
-    public static float GetFloat(string key, float defaultValue) { string v = Get(key, 'f'); return v == null ? defaultValue : float.Parse(v, System.Globalization.CultureInfo.InvariantCulture); }
-    public static void SetFloat(string key, float value) => Put(key, "f" + value.ToString("R", System.Globalization.CultureInfo.InvariantCulture));
-    public static string GetString(string key) => GetString(key, "");
-    public static string GetString(string key, string defaultValue) => Get(key, 's') ?? defaultValue;
-    public static void SetString(string key, string value) => Put(key, "s" + value);
-    public static bool HasKey(string key) => V.ContainsKey(key);
-    public static void DeleteKey(string key) { if (V.Remove(key)) Save(); }
-    public static void DeleteAll() { V.Clear(); Save(); }
     public static void Save() => File.WriteAllText(FilePath, JsonSerializer.Serialize(V));
 }
 
@@ -103,7 +90,6 @@ public class WWW : IDisposable
 
 public class GUIStyle
 {
-    public int fontSize;
     public GUIStyle() { }
 }
 

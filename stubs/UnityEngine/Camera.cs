@@ -21,10 +21,6 @@ public class Camera : Behaviour
         }
     }
     public static Camera mainCamera => main;
-    public static Camera[] allCameras
-    {
-        get { return Host.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.comps).OfType<Camera>().Where(c => c.enabled && !c.destroyed).ToArray(); }
-    }
 
     // Half extents of the view at distance 1 (perspective) or absolute (orthographic).
     Vector2 Half { get { float h = orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); return new Vector2(h * aspect, h); } }
@@ -62,7 +58,6 @@ public struct Touch
 {
     public int fingerId { get; set; }
     public Vector2 position { get; set; }
-    public Vector2 deltaPosition { get; set; }
     public TouchPhase phase { get; set; }
 }
 

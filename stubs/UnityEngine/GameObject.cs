@@ -40,7 +40,6 @@ public sealed class GameObject : Object
         if (value == activeField) return;
         Host.ChangeActivation(_transform, () => activeField = value);
     }
-    public bool CompareTag(string t) => tag == t;
 
     public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
     public Component AddComponent(Type type)
@@ -105,7 +104,6 @@ public class Component : Object
     public Transform transform => go.transform;
     public override string name { get { return go.name; } set { go.name = value; } }
     public string tag { get { return go.tag; } set { go.tag = value; } }
-    public bool CompareTag(string t) => go.tag == t;
     public Component GetComponent(Type type) => go.GetComponent(type);
     public T GetComponent<T>() => go.GetComponent<T>();
     public Component[] GetComponents(Type type) => go.GetComponents(type);
@@ -138,6 +136,5 @@ public class Behaviour : Component
             if (value) Host.Enable(this); else Host.Disable(this);
         }
     }
-    public bool isActiveAndEnabled => live;
     internal virtual void OnEnabledByEngine() { }
 }

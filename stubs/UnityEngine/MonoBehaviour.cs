@@ -30,8 +30,4 @@ public class MonoBehaviour : Behaviour
     public void StopAllCoroutines() { Host.coroutines.ForEach(c => { if (c.owner == (object)this) c.done = true; }); Host.coroutines.RemoveAll(c => c.done); }
 
     public void Invoke(string methodName, float time) { Host.invokes.Add(new Host.Pending { owner = this, method = methodName, due = Time.t + time }); }
-    public void CancelInvoke() => Host.invokes.RemoveAll(p => p.owner == (object)this);
-    public void CancelInvoke(string methodName) => Host.invokes.RemoveAll(p => p.owner == (object)this && p.method == methodName);
-    public bool IsInvoking(string methodName) => Host.invokes.Exists(p => p.owner == (object)this && p.method == methodName);
-    public static void print(object message) => Debug.Log(message);
 }

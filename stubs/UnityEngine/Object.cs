@@ -144,7 +144,6 @@ public class RequireComponent : Attribute
 public static class Debug
 {
     public static void Log(object message) => Console.WriteLine(message);
-    public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
     public static void LogError(object message) => Console.WriteLine("Error: " + message);
     public static void LogException(Exception e) => Console.WriteLine("Exception: " + e);
 }

@@ -40,7 +40,6 @@ public struct LayerMask
 public class Collider : Component
 {
     public bool enabled = true;
-    public bool isTrigger;
     internal virtual Vector3 localCenter => Vector3.zero;
     internal virtual Vector3 localSize => Vector3.one;
     internal bool Live => enabled && !destroyed && go.activeInHierarchy;
@@ -96,7 +95,6 @@ public class Rigidbody : Component
 {
     public bool useGravity = true, isKinematic, freezeRotation;
     public Vector3 velocity;
-    public float mass = 1;
 }
 
 public static class Physics

@@ -63,7 +63,6 @@ public class Texture2D : Texture
         }
         return data.Length > 0;
     }
-    public byte[] EncodeToPNG() => (byte[])data.Clone();
 }
 
 public class TextAsset : Object
@@ -77,19 +76,11 @@ public class TextAsset : Object
     public override string ToString() => text;
 }
 
-public sealed class AnimationEvent
-{
-    public float time;
-    public string functionName;
-}
-
 public class AnimationClip : Object
 {
     public float length = 1f;
-    internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
     public AnimationClip() { }
     public AnimationClip(string name, float length) { this.name = name; this.length = length; }
-    public void AddEvent(AnimationEvent e) => events.Add(e);
 }
 
 public class AnimationState
@@ -103,7 +94,7 @@ public class AnimationState
     public float normalizedTime { get { return length > 0 ? time / length : 0; } set { time = value * length; } }
 }
 
-// Plays clips in time only (no curves); a clip's events go to the object by SendMessage.
+// Plays clips in time only (no curves).
 public class Animation : Behaviour
 {
     readonly List<AnimationState> states = new List<AnimationState>();
@@ -148,11 +139,7 @@ public class Animation : Behaviour
         foreach (AnimationState s in states.ToArray())
         {
             if (!s.enabled) continue;
-            float from = s.time;
             s.time += dt * s.speed;
-            foreach (AnimationEvent e in s.clip.events)
-                if (e.time > from && e.time <= s.time || from == 0 && e.time == 0 && s.time > 0)
-                    gameObject.SendMessage(e.functionName);
             if (s.time >= s.length) { s.enabled = false; s.time = 0; }
         }
     }

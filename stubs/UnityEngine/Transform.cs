@@ -29,7 +29,6 @@ public class Transform : Component, IEnumerable
         set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
     }
     public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-    public Vector3 localEulerAngles { get { return _localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
     public Vector3 lossyScale => parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale);
     public Vector3 right => rotation * Vector3.right;
     public Vector3 up => rotation * Vector3.up;
@@ -54,8 +53,6 @@ public class Transform : Component, IEnumerable
         Vector3 ps = p == null ? Vector3.one : p.lossyScale;
         localScale = new Vector3(ps.x != 0 ? scale.x / ps.x : scale.x, ps.y != 0 ? scale.y / ps.y : scale.y, ps.z != 0 ? scale.z / ps.z : scale.z);
     }
-    public int childCount => children.Count;
-    public Transform GetChild(int i) => children[i];
     public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
     public Vector3 TransformPoint(Vector3 p)
