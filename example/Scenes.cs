@@ -79,7 +79,7 @@ public static class Scenes
 		rig.AddComponent<Animation>().AddClip(new AnimationClip("walk", 1f), "walk");
 		Add<ImportTk2dAnimationFromFbx>(rig, "atlasCollectionName", "Sapper");
 		Add<Skin>(model, "bint", new Material("bint"), "eng", new Material("eng"), "swag", new Material("swag"), "talib", new Material("talib"), "usa", new Material("usa"));
-		GameObject deathPoint = Make("DeathCameraPoint", player, new Vector3(0f, 3f, -3f));
+		GameObject deathPoint = Make("DeathCameraPoint", player, new Vector3(0f, 6.3f, -4f));
 		AnimationHandler handler = Add<AnimationHandler>(deathPoint, "AnimationType", AnimationType.DeathCameraAnimation);
 		deathPoint.AddComponent<Animation>();
 
@@ -103,8 +103,8 @@ public static class Scenes
 		PlaneController planeController = Add<PlaneController>(plane, "bomb", bomb, "player", player.transform, "smoke", Hidden(Make("smoke", plane)), "speed", 5f);
 		Add<BombController>(bomb, "plane", planeController);
 
-		GameObject bunker = Make("Bunker", null, new Vector3(-6f, 0f, 5f));
-		bunker.AddComponent<BoxCollider>().size = new Vector3(10f, 2f, 5f);
+		GameObject bunker = Make("Bunker", null, new Vector3(-4f, 0f, 5f));
+		bunker.AddComponent<BoxCollider>().size = new Vector3(6f, 2f, 5f);
 		Add<BunkerController>(bunker);
 
 		GameObject hud = Make("HUD", uiCamera, new Vector3(0f, 0f, 5f));
@@ -129,15 +129,18 @@ public static class Scenes
 			"notUsedBonusesPopup", Hidden(Make("notUsedBonuses", winView)));
 
 		GameObject gameOver = Hidden(Make("GameOverView", uiCamera, new Vector3(0f, 0f, 5f)));
+		GameObject goblet = Hidden(Make("goblet", gameOver));
+		tk2dSprite deadTitle = Sprite(gameOver, "mainText");
+		deadTitle.spriteId = deadTitle.GetSpriteIdByName("dead_title");
 		Add<GameOverView>(gameOver, "restartButton", Button(gameOver, "restart", 0), "menuButton", Button(gameOver, "menu", 1),
 			"shopButton", Button(gameOver, "shop", 2), "statButton", Button(gameOver, "stat", 3), "inventoryButton", Button(gameOver, "inventory", 4),
 			"achievButton", Button(gameOver, "achiev", 5), "closeStat", Button(gameOver, "closeStat", 6),
 			"scoreText", Text(gameOver, "score"), "statScoreText", Text(gameOver, "statScore"), "statCamera", Hidden(Make("statCamera", gameOver)),
-			"stats", Hidden(Make("stats", gameOver)), "waitBack", Make("waitBack", gameOver), "mainText", Sprite(gameOver, "mainText"),
-			"survMainText", Sprite(gameOver, "survMainText"), "earnedCoinsText", Text(gameOver, "coins"), "restart", Make("restartGroup", gameOver),
-			"restartButtonIcon", Sprite(gameOver, "restartIcon"), "tv", Make("tv", gameOver), "goblet", Hidden(Make("goblet", gameOver)),
-			"encourageText", Make("encourage", gameOver), "survivalScore", Text(gameOver, "survivalScore"),
-			"survivalHighScore", Text(gameOver, "survivalHighScore"), "_lineProgress", Hidden(Make("lineProgress", gameOver)),
+			"stats", Hidden(Make("stats", gameOver)), "waitBack", Make("waitBack", gameOver), "mainText", deadTitle,
+			"survMainText", Sprite(goblet, "survMainText"), "earnedCoinsText", Text(gameOver, "coins"), "restart", Make("restartGroup", gameOver),
+			"restartButtonIcon", Sprite(gameOver, "restartIcon"), "tv", Make("tv", gameOver), "goblet", goblet,
+			"encourageText", Make("encourage", gameOver), "survivalScore", Text(goblet, "survivalScore"),
+			"survivalHighScore", Text(goblet, "survivalHighScore"), "_lineProgress", Hidden(Make("lineProgress", gameOver)),
 			"_lineProgressText", Text(gameOver, "lineProgressText"));
 
 		GameObject weather = Make("Weather");
@@ -174,6 +177,7 @@ public static class Scenes
 
 		GameObject row = Prefab("LeaderboardRow");
 		GameObject invite = Make("invite", row);
+		invite.AddComponent<BoxCollider>().size = new Vector3(0.6f, 0.15f, 0.1f);
 		Add<LeaderboardItemView>(row, "photoSprite", Materials(Make("photo", row), "photo"), "nameText", Text(row, "name"), "positionText", Text(row, "position"),
 			"scoreText", Text(row, "score"), "backgroundSprite", Add<tk2dSlicedSprite>(Make("background", row)), "inviteButton", Add<tk2dButton>(invite),
 			"invite", invite, "defaultAvatar", new Texture2D(1, 1));

@@ -7,14 +7,17 @@ public class Cell : TouchBehaviour
 
 	/// <summary>
 	/// A tap moves the player here from a neighbouring cell, unless the finger is dragging the view.
+	/// It runs after the bonus icons' Update, and a tap moves him one step: the first cell or icon
+	/// that takes it marks its frame, and the other cells under the finger leave it.
 	/// </summary>
-	private void Update()
+	private void LateUpdate()
 	{
-		if (Input.GetMouseButtonDown(0) && !GameFacade.instance.model.isDrag && isTouch)
+		PlayerController playerController = GameFacade.instance.playerController;
+		if (Input.GetMouseButtonDown(0) && !GameFacade.instance.model.isDrag && playerController.tapFrame != Time.frameCount && isTouch)
 		{
-			PlayerController playerController = GameFacade.instance.playerController;
-			if (System.Math.Abs(playerController.cell.GlobalRow - GlobalRow) <= 1 && System.Math.Abs(playerController.cell.column - column) <= 1)
+			if (playerController.cell != this && System.Math.Abs(playerController.cell.GlobalRow - GlobalRow) <= 1 && System.Math.Abs(playerController.cell.column - column) <= 1)
 			{
+				playerController.tapFrame = Time.frameCount;
 				playerController.moveTo(this);
 			}
 		}

@@ -52,6 +52,7 @@ public class BonusIcon : TouchBehaviour
 	{
 		if (Input.GetMouseButtonDown(0) && isTouch)
 		{
+			GameFacade.instance.playerController.tapFrame = Time.frameCount;
 			bonus.use(cell);
 		}
 	}

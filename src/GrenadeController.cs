@@ -38,6 +38,7 @@ public class GrenadeController : MonoBehaviour
         {
             if (paused)
             {
+                paused = false;
                 rigidbody.isKinematic = false;
                 rigidbody.velocity = savedVelocity;
             }

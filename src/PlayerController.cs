@@ -32,6 +32,10 @@ public class PlayerController : MonoBehaviour
 	public Cell cell;
 	public bool isPlane;
 	public PlayerState state;
+	/// <summary>
+	/// The frame whose tap has been taken, by a cell or a bonus icon.
+	/// </summary>
+	public int tapFrame;
 
 	public event System.Action<int> changePlayerRow;
 	public event System.Action OnStateChangedToDeath;
@@ -59,10 +63,14 @@ public class PlayerController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Hit points left give a death the player gets up from; none give the fatal one.
+	/// Hit points left give a death the player gets up from; none give the fatal one, which is final.
 	/// </summary>
 	public void hit(int damage)
 	{
+		if (state is FatalDeathState)
+		{
+			return;
+		}
 		Player player = GameFacade.instance.player;
 		player.hit(damage, Player.HitType.eOther);
 		if (player.currentHp > 0)
@@ -76,10 +84,14 @@ public class PlayerController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A fatal death ends the level: the campaign spends a life, survival records its score.
+	/// A fatal death ends the level, once: the campaign spends a life, survival records its score.
 	/// </summary>
 	public void changeState(PlayerState newState, bool isFatal)
 	{
+		if (state is FatalDeathState)
+		{
+			return;
+		}
 		state = newState;
 		if (!isFatal)
 		{

@@ -31,6 +31,7 @@ public class CombatTests : GameTest
 
 		Tap(nipper.transform.position);
 		Host.Step(Frame);
+		Assert.Equal(0, game.playerController.cell.GlobalRow);
 
 		Assert.IsType<GlobalHpBonus>(Assert.Single(game.player.bonuses));
 		Assert.Equal(50, game.player.getScore(Player.ScoreType.eFirstAchiev));
@@ -45,8 +46,9 @@ public class CombatTests : GameTest
 	public void Job07_Bunker_ThrowsAtThePlayersCellAndPauseFreezesTheGrenade()
 	{
 		GameFacade game = StartGame(1);
-		int deaths = 0;
+		int deaths = 0, fatal = 0;
 		game.playerController.OnStateChangedToDeath += () => deaths++;
+		game.playerController.OnStateChangedToFatalDeath += () => fatal++;
 		TapCell(1, 1);
 		TapCell(2, 1);
 		TapCell(3, 1);
@@ -65,12 +67,26 @@ public class CombatTests : GameTest
 		Assert.Equal(1, deaths);
 		Assert.True(grenade.isKinematic);
 		Assert.Equal(Find<BunkerController>().transform.position, grenade.transform.position);
+		Host.Pause(true);
+		Seconds(1f);
+		Host.Pause(false);
+		TapCell(3, 0);
 		Assert.True(StepUntil(() => game.player.currentHp == 1, 5f));
 
 		TapCell(4, 1);
 		TapCell(4, 2);
 		Seconds(8f);
 		Assert.Equal(1, game.player.currentHp);
+
+		TapCell(4, 1);
+		Assert.True(StepUntil(() => fatal == 1, 1f));
+		Func<int> dummies = () => Array.FindAll(UnityEngine.Object.FindObjectsOfType(typeof(Transform)), t => t.name == "dummy").Length;
+		int orbits = dummies();
+		Seconds(10f);
+		Assert.Equal(1, fatal);
+		Assert.Equal(0, game.player.currentHp);
+		Assert.Equal(2, PlayerInfo.instance.globalHp);
+		Assert.Equal(orbits, dummies());
 	}
 
 	[Fact]
@@ -126,5 +142,8 @@ public class CombatTests : GameTest
 		Assert.True(StepUntil(() => fatal == 1, 8f));
 		Assert.IsType<FatalDeathState>(game.playerController.state);
 		Assert.True(Find<GameOverView>().gameObject.activeSelf);
+		Seconds(20f);
+		Assert.Equal(1, fatal);
+		Assert.Equal(2, PlayerInfo.instance.globalHp);
 	}
 }

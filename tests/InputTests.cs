@@ -27,6 +27,20 @@ public class InputTests : GameTest
 		Host.Step(Frame);
 	}
 
+	/// <summary>
+	/// The camera's lowest height over the seconds.
+	/// </summary>
+	private static float Lowest(float seconds)
+	{
+		float lowest = float.MaxValue;
+		for (int frame = 0; frame < seconds * 60f; frame++)
+		{
+			Host.Step(Frame);
+			lowest = Mathf.Min(lowest, Camera.main.transform.position.y);
+		}
+		return lowest;
+	}
+
 	[Fact]
 	public void Job09_DeathCamera_FliesRoundThePlayerOnDeathAndOrbitsOnFatalDeath()
 	{
@@ -36,15 +50,17 @@ public class InputTests : GameTest
 
 		game.player.bonuses.Add(new NipperBonus());
 		game.playerController.hit(1);
-		Seconds(0.6f);
+		float lowest = Lowest(0.6f);
 		Assert.True(zoom.PauseUpdate);
 		Assert.Equal("dummy", Camera.main.transform.parent.name);
 		Assert.NotNull(Named("bonusIcon"));
-		Seconds(3f);
+		lowest = Mathf.Min(lowest, Lowest(3f));
 		Assert.Null(Named("bonusIcon"));
 		Assert.False(zoom.PauseUpdate);
 		Assert.Null(Camera.main.transform.parent);
 		Assert.Equal(52f, Camera.main.transform.eulerAngles.x, 3);
+		Assert.True(lowest > 0f);
+		Assert.True(Camera.main.transform.position.y >= 3.5f);
 
 		game.playerController.hit(2);
 		Seconds(5f);

@@ -70,7 +70,7 @@ public class LevelTests : GameTest
 		List<int> rows = new List<int>();
 		game.playerController.changePlayerRow += rows.Add;
 
-		TapCell(1, 1);
+		Tap((game.getCellTransform(1, 1).position + game.getCellTransform(2, 1).position) * 0.5f);
 		Assert.Equal(1, game.playerController.cell.GlobalRow);
 		Assert.Equal(1, game.playerController.cell.column);
 		TapCell(1, 2);

@@ -93,6 +93,12 @@ public class ViewTests : GameTest
 		Assert.False(Field<GameObject>(view, "_lineProgress").activeSelf);
 		Assert.Contains("FAIL_LEVEL_FIRST_TIME_2", FlurryAgent.Instance.events);
 		Assert.Contains("matchLost", ThumzapSDK.tracked);
+		tk2dSprite title = Field<tk2dSprite>(view, "mainText");
+		Assert.Equal(title.GetSpriteIdByName("dead_title"), title.spriteId);
+		Assert.True(title.gameObject.activeInHierarchy);
+		Assert.False(Field<tk2dSprite>(view, "survMainText").gameObject.activeInHierarchy);
+		Assert.False(Field<tk2dTextMesh>(view, "survivalScore").gameObject.activeInHierarchy);
+		Assert.False(Field<tk2dTextMesh>(view, "survivalHighScore").gameObject.activeInHierarchy);
 
 		Click(Button(view, "restartButton"));
 		Assert.Equal("Game2", Application.loadedLevelName);
@@ -115,6 +121,7 @@ public class ViewTests : GameTest
 		GameOverView view = Find<GameOverView>();
 		tk2dSprite survivalTitle = Field<tk2dSprite>(view, "survMainText");
 		Assert.Equal(survivalTitle.GetSpriteIdByName("UINewRecord"), survivalTitle.spriteId);
+		Assert.True(survivalTitle.gameObject.activeInHierarchy);
 		Assert.Equal("High score: 30", Field<tk2dTextMesh>(view, "survivalHighScore").renderedText);
 		Assert.Equal("4", Field<tk2dTextMesh>(view, "_lineProgressText").renderedText);
 		Assert.Equal(20, PlayerInfo.instance.prevSurviveScore);
@@ -199,7 +206,7 @@ public class ViewTests : GameTest
 		Assert.Null(FacebookController.friends[2].avatar);
 
 		Click(Field<tk2dButton>(bob, "inviteButton"));
-		Assert.Contains("22", FB.appRequests);
+		Assert.Equal(new[] { "22" }, FB.appRequests);
 		Assert.False(Field<GameObject>(bob, "invite").activeSelf);
 
 		FriendInfo anonymous = new FriendInfo();
