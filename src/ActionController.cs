@@ -74,7 +74,8 @@ public class ActionController: IDealloc
 	public void runAction (Action action, GameObject target)
 	{
 		bool actionsByTargetsContains = _actionsByTargetsMap.ContainsKey(target.GetInstanceID());
-		List<Action> actions = actionsByTargetsContains ? _actionsByTargetsMap[target.GetInstanceID()] : new List<Action>();
+		List<Action> actions = actionsByTargetsContains ? _actionsByTargetsMap[target.GetInstanceID()]
+			: _addedActionsByTargetMap.ContainsKey(target.GetInstanceID()) ? _addedActionsByTargetMap[target.GetInstanceID()] : new List<Action>();
 
 		if (actionsByTargetsContains == false) {
 			_addedActionsByTargetMap[target.GetInstanceID()] = actions;

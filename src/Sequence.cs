@@ -44,8 +44,9 @@ public class Sequence : Action
 
 	public override void dealloc ()
 	{
-		foreach (Action action in actions) {
-			action.dealloc();
+		// Only the actions it started have a target to let go of.
+		for (int i = 0; i <= _current && i < actions.Count; i++) {
+			actions[i].dealloc();
 		}
 		base.dealloc();
 	}

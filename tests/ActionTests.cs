@@ -9,11 +9,17 @@ public class ActionTests : GameTest
 
 	public ActionTests()
 	{
-		target = new GameObject("target");
-		Animation animation = target.AddComponent<Animation>();
+		target = Animated("target");
+	}
+
+	private static GameObject Animated(string name)
+	{
+		GameObject animated = new GameObject(name);
+		Animation animation = animated.AddComponent<Animation>();
 		animation.playAutomatically = false;
 		animation.AddClip(new AnimationClip("a", 0.5f), "a");
 		animation.AddClip(new AnimationClip("b", 0.5f), "b");
+		return animated;
 	}
 
 	private void Frames(int count)
@@ -48,6 +54,30 @@ public class ActionTests : GameTest
 		Frames(30);
 		Assert.True(sequence.isDone());
 		Assert.Null(controller.getActionByTag(2, target));
+
+		Sequence running = new Sequence(Tagged("a", 3), Tagged("b", 4));
+		running.tag = 5;
+		controller.runAction(running, target);
+		Frames(1);
+		controller.stopActionsByTag(5, target);
+		Assert.False(target.animation.IsPlaying("a"));
+		controller.runAction(new Sequence(Tagged("a", 6), Tagged("b", 7)), target);
+		Frames(1);
+		controller.removeAllActionsFromTarget(target);
+		Frames(1);
+		Assert.False(target.animation.IsPlaying("a"));
+
+		GameObject fresh = Animated("fresh");
+		Action instant = new Action();
+		instant.tag = 2;
+		controller.runAction(Tagged("a", 1), fresh);
+		controller.runAction(instant, fresh);
+		Frames(1);
+		Assert.NotNull(controller.getActionByTag(1, fresh));
+		Assert.Null(controller.getActionByTag(2, fresh));
+		Frames(30);
+		Assert.Null(controller.getActionByTag(1, fresh));
+		Assert.False(fresh.animation.IsPlaying("a"));
 	}
 
 	[Fact]
