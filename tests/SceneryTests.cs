@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -43,6 +44,11 @@ public class SceneryTests : GameTest
 	public void Job27_Scenery_TreesSwaySeagullsFlyAndExplosionsGoOff()
 	{
 		StartGame(1);
+		Seconds(1f);
+		StartGame(1);
+		StringWriter log = new StringWriter();
+		TextWriter console = System.Console.Out;
+		System.Console.SetOut(log);
 		Transform tree = Named("tree").transform;
 		Quaternion still = tree.rotation;
 		GameObject explosion = Field<GameObject>(Find<RandomExplosions>(), "_explosionPrefab");
@@ -58,6 +64,8 @@ public class SceneryTests : GameTest
 		float z = seagulls.position.z;
 		Seconds(1f);
 		Assert.Equal(z + 2f, seagulls.position.z, 1);
+		System.Console.SetOut(console);
+		Assert.DoesNotContain("couldn't be started", log.ToString());
 	}
 
 	[Fact]
