@@ -87,7 +87,7 @@ public static class Scenes
 		mainCamera.tag = "MainCamera";
 		mainCamera.AddComponent<Camera>();
 		Add<SmoothFollow>(mainCamera, "rotX", 52f);
-		Add<SwipeAndPinchZoom>(mainCamera, "target", player.transform, "offsetX", -4f, "limitBot", -8f, "limitTop", 2f);
+		Add<SwipeAndPinchZoom>(mainCamera, "target", player.transform, "offsetX", -4f);
 		Add<AnimationBehaviour>(mainCamera, "_animationHandler", handler);
 
 		GameObject uiCamera = Make("UICamera", null, new Vector3(1000f, 0f, 0f));

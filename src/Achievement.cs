@@ -52,10 +52,8 @@ public class Achievement
         }
         set
         {
-            // This compares the old value, not the new one. A single write past thirdLevel is
-            // stored as given, and once the stored value reaches thirdLevel every later write
-            // keeps it at thirdLevel.
-            if (_currentValue >= thirdLevel) _currentValue = thirdLevel;
+            // A write at or past thirdLevel is stored as thirdLevel.
+            if (value >= thirdLevel) _currentValue = thirdLevel;
             else _currentValue = value;
             // Runs on every write, even when the value does not change.
             check();
@@ -70,7 +68,7 @@ public class Achievement
     }
 
     /// <summary>
-    /// Returns the threshold of the next tier. Any other state, including eOpenThird, gives 1.
+    /// Returns the threshold of the next tier, or thirdLevel once that is reached.
     /// </summary>
     private int GetLimitByState(AchievementState state)
     {
@@ -81,6 +79,7 @@ public class Achievement
             case AchievementState.eOpenFirst:
                 return secondLevel;
             case AchievementState.eOpenSecond:
+            case AchievementState.eOpenThird:
                 return thirdLevel;
         }
         return 1;

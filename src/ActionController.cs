@@ -73,7 +73,8 @@ public class ActionController: IDealloc
 	/// </summary>
 	public void runAction (Action action, GameObject target)
 	{
-		bool actionsByTargetsContains = _actionsByTargetsMap.ContainsKey(target.GetInstanceID());
+		// A list whose removal is pending is dropped on the next update, so a new one is staged.
+		bool actionsByTargetsContains = _actionsByTargetsMap.ContainsKey(target.GetInstanceID()) && !_removedActionIds.Contains(target.GetInstanceID());
 		List<Action> actions = actionsByTargetsContains ? _actionsByTargetsMap[target.GetInstanceID()]
 			: _addedActionsByTargetMap.ContainsKey(target.GetInstanceID()) ? _addedActionsByTargetMap[target.GetInstanceID()] : new List<Action>();
 

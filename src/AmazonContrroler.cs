@@ -10,6 +10,12 @@ public class AmazonContrroler : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+		// As in AskForReview: a later copy leaves the purchase handler to the first one.
+		if (FindObjectsOfType(GetType()).Length > 1)
+		{
+			Destroy(gameObject);
+			return;
+		}
 		DontDestroyOnLoad (this);
 		AmazonIAPManager.purchaseSuccessfulEvent += purchaseSuccessfulEvent;
 	}

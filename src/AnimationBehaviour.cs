@@ -14,6 +14,9 @@ public class AnimationBehaviour : MonoBehaviour
 
     private Camera mainCamera;
     private SwipeAndPinchZoom swipeAndPinchZoom;
+    // The fly-round's helper and the camera's parent before it, kept so a restart can undo them.
+    private GameObject dummy;
+    private Transform currParent;
 
     void Start()
     {
@@ -52,6 +55,11 @@ public class AnimationBehaviour : MonoBehaviour
         {
             // Stopped and started by name; renaming the coroutine method breaks both calls.
             StopCoroutine("AnimatePlayerExplosion2");
+            if (dummy != null)
+            {
+                mainCamera.transform.parent = currParent;
+                Destroy(dummy);
+            }
             // Hands the camera back to the zoom controller before the sequence takes it again.
             ResetMainCamera();
             StartCoroutine("AnimatePlayerExplosion2");
@@ -113,7 +121,7 @@ public class AnimationBehaviour : MonoBehaviour
         Vector3 targetVector3 = GameFacade.instance.playerController.transform.position;
         // The camera is parented to this object at the player's position, so turning it orbits the
         // camera around the player.
-        GameObject dummy = new GameObject("dummy");
+        dummy = new GameObject("dummy");
         Transform dummyTransform = dummy.transform;
         dummyTransform.position = targetVector3;
         Quaternion startRotation = mainCamera.transform.rotation;
@@ -128,7 +136,7 @@ public class AnimationBehaviour : MonoBehaviour
             mainCamera.transform.position = Vector3.Lerp(start, end, t);
         }
 
-        Transform currParent = mainCamera.transform.parent;
+        currParent = mainCamera.transform.parent;
         Transform mainCameraTransform = mainCamera.transform;
         mainCameraTransform.parent = dummyTransform;
         // At 130 degrees per second, reaching 350 takes about 2.7 s; the second half undoes the
@@ -155,6 +163,7 @@ public class AnimationBehaviour : MonoBehaviour
         // from the original setup.
         mainCamera.transform.rotation = startRotation;
         mainCamera.transform.parent = currParent;
+        Destroy(dummy);
         
         ResetMainCamera();
 

@@ -43,6 +43,7 @@ public class ImportTk2dAnimationFromFbx : MonoBehaviour
                     int spriteQueue = int.Parse(System.Text.RegularExpressions.Regex.Match(spriteName, "\\d+").Value);
                     bone.localScale = new Vector3(0.01f, 0.01f, 0.01f);
                     GameObject bPart = Instantiate(bodyPartPrefab, bone.position, bone.rotation) as GameObject;
+                    bPart.GetComponent<tk2dSprite>().Collection = tkAtlasCollectionLoad;
                     bPart.GetComponent<tk2dSprite>().spriteId = bPart.GetComponent<tk2dSprite>().GetSpriteIdByName(spriteName);
                     Vector3 nextSpriteScale = bPart.GetComponent<tk2dSprite>().scale;
                     nextSpriteScale.x = -nextSpriteScale.x;

@@ -73,26 +73,20 @@ public class LeaderboardItemView : MonoBehaviour
 		positionText.Commit();
 
 
-		if(this._friendInfo.isInstaled)
+		if(this._friendInfo.isInstaled && this._friendInfo.isDisabled)
 		{
-			if(this._friendInfo.isDisabled)
-			{
-				scoreText.text = _friendInfo.score.ToString();
-				scoreText.Commit();
-				invite.SetActive(false);
-			}
+			scoreText.text = _friendInfo.score.ToString();
+			scoreText.Commit();
+			invite.SetActive(false);
 		}
 		else
 		{
-			if(!this._friendInfo.isDisabled)
+			scoreText.text = string.Empty;
+			scoreText.Commit();
+			invite.SetActive(true);
+			if(invite.collider == null)
 			{
-				scoreText.text = string.Empty;
-				scoreText.Commit();
-				invite.SetActive(true);
-				if(invite.collider == null)
-				{
-					invite.AddComponent<BoxCollider>();
-				}
+				invite.AddComponent<BoxCollider>();
 			}
 		}
 		

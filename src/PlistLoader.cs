@@ -56,6 +56,7 @@ public class PlistLoader : MonoBehaviour
 			if (www.error != null)
 			{
 				string errorString = www.error;
+				yield break;
 			}
 
 			TextWriter tw = new StreamWriter(LOCAL_DIRECTORY_FILE);

@@ -98,9 +98,9 @@ public class SwipeAndPinchZoom : MonoBehaviour
 	[SerializeField]
 	private float limitRight = 5;
 	[SerializeField]
-	private float limitTop = -5;
+	private float limitTop = 5;
 	[SerializeField]
-	private float limitBot = 5;
+	private float limitBot = -5;
 	[SerializeField]
 	private float minAltitude = 3.5f;
 	[SerializeField]
@@ -214,7 +214,7 @@ public class SwipeAndPinchZoom : MonoBehaviour
 		else if (_activeFingers.Count == 0)
 		{
 			StopCoroutine("WaitForTouchDelay");
-			StartCoroutine(WaitForTouchDelay());
+			StartCoroutine("WaitForTouchDelay");
 		}
 	}
 

@@ -211,7 +211,7 @@ public class SwipeControlY : MonoBehaviour {
 						}
 						
 						
-			            for (int i=1; i<prevSmoothValue.Length; ++i) 
+			            for (int i=prevSmoothValue.Length-1; i>0; --i) 
 						{
 							prevSmoothValue[i] = prevSmoothValue[i-1];
 						}                                               
@@ -222,6 +222,8 @@ public class SwipeControlY : MonoBehaviour {
 				
 				foreach(Touch touch in Input.touches)
 				{
+					// Only the first five finger ids are tracked.
+					if (touch.fingerId >= fingerStartArea.Length) continue;
 					pos = new Vector3(touch.position.x, Screen.height - touch.position.y, 0f);
 					tPos = (Vector2)matrix.inverse.MultiplyPoint3x4(pos);
 					if (touch.phase == TouchPhase.Began && mouseRect.Contains(tPos)) 
@@ -269,7 +271,7 @@ public class SwipeControlY : MonoBehaviour {
 						}
 
 						
-						for (int i=1; i<prevSmoothValue.Length; ++i) 
+						for (int i=prevSmoothValue.Length-1; i>0; --i) 
 						{
 							prevSmoothValue[i] = prevSmoothValue[i-1];
 						}                                               

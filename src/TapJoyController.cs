@@ -7,6 +7,12 @@ public class TapJoyController : MonoBehaviour
 	
 	void Awake ()
 	{
+		// A copy made when this object's scene loads again would subscribe every handler twice.
+		if (instance != null)
+		{
+			Destroy (gameObject);
+			return;
+		}
 		DontDestroyOnLoad (gameObject);
 		instance = this;
 	}

@@ -66,6 +66,12 @@ public class ActionTests : GameTest
 		controller.removeAllActionsFromTarget(target);
 		Frames(1);
 		Assert.False(target.animation.IsPlaying("a"));
+		controller.runAction(Tagged("a", 8), target);
+		Frames(1);
+		controller.removeAllActionsFromTarget(target);
+		controller.runAction(Tagged("b", 9), target);
+		Frames(1);
+		Assert.NotNull(controller.getActionByTag(9, target));
 
 		GameObject fresh = Animated("fresh");
 		Action instant = new Action();

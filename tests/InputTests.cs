@@ -58,9 +58,17 @@ public class InputTests : GameTest
 		Assert.Null(Named("bonusIcon"));
 		Assert.False(zoom.PauseUpdate);
 		Assert.Null(Camera.main.transform.parent);
+		Assert.Null(Named("dummy"));
 		Assert.Equal(52f, Camera.main.transform.eulerAngles.x, 3);
 		Assert.True(lowest > 0f);
 		Assert.True(Camera.main.transform.position.y >= 3.5f);
+
+		game.playerController.changeState(new DeadState(game.playerController), false);
+		Seconds(2.5f);
+		game.playerController.changeState(new DeadState(game.playerController), false);
+		Seconds(4f);
+		Assert.Null(Camera.main.transform.parent);
+		Assert.Null(Named("dummy"));
 
 		game.playerController.hit(2);
 		Seconds(5f);

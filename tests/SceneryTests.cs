@@ -152,11 +152,14 @@ public class SceneryTests : GameTest
 	[Fact]
 	public void Job33_ImportTk2dAnimation_PutsAtlasSpritesOnTheBonesAndLoopsTheWalk()
 	{
+		tk2dSpriteCollectionData sapper = new tk2dSpriteCollectionData();
+		sapper.spriteNames = new[] { "leg3", "body2", "arm1" };
+		Host.RegisterAsset("Atlasses/SapperData/data", sapper);
 		StartGame(1);
 		GameObject arm = Named("arm1Sprite");
 		tk2dSprite sprite = arm.GetComponent<tk2dSprite>();
-		Assert.Equal(sprite.GetSpriteIdByName("arm1"), sprite.spriteId);
-		Assert.True(sprite.spriteId >= 0);
+		Assert.Same(sapper, sprite.Collection);
+		Assert.Equal(2, sprite.spriteId);
 		Assert.Equal(-1f, sprite.scale.x);
 		Assert.Equal("arm1_png", arm.transform.parent.name);
 		Assert.Equal(0.0005f, Vector3.Distance(arm.transform.position, arm.transform.parent.position), 5);

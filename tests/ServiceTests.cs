@@ -29,11 +29,18 @@ public class ServiceTests : GameTest
 		Assert.Equal(15, PlayerInfo.instance.coin);
 		Assert.Equal(15, PlayerPrefs.GetInt("coin"));
 		Assert.Contains("SpendTapPoints 15", TapjoyPlugin.asked);
+
+		Scenes.BuildPersistent();
+		Host.Step(Frame);
+		TapjoyPlugin.EarnTapPoints(15);
+		Assert.Equal(30, PlayerInfo.instance.coin);
 	}
 
 	[Fact]
 	public void Job22_Amazon_AReceiptAddsTheCoinsOrLivesOfItsSku()
 	{
+		Scenes.BuildPersistent();
+		Host.Step(Frame);
 		AmazonIAPManager.RaisePurchaseSuccessful(new AmazonReceipt("com.zalderex.crazysapperfree.375money"));
 		Assert.Equal(375, PlayerInfo.instance.coin);
 		Assert.Equal(375, PlayerInfo.instance.PurchasedCoins);

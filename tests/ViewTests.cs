@@ -208,6 +208,11 @@ public class ViewTests : GameTest
 		Click(Field<tk2dButton>(bob, "inviteButton"));
 		Assert.Equal(new[] { "22" }, FB.appRequests);
 		Assert.False(Field<GameObject>(bob, "invite").activeSelf);
+		LeaderboardItemView.instance.ReturnButton();
+		PlayerInfo.instance.friends = new System.Collections.Generic.List<FriendInfo> { FacebookController.friends[1] };
+		Assert.Same(ann, list.rows[0]);
+		Assert.Equal("", Field<tk2dTextMesh>(ann, "scoreText").renderedText);
+		Assert.True(Field<GameObject>(ann, "invite").activeSelf);
 
 		FriendInfo anonymous = new FriendInfo();
 		anonymous.facebookId = "";
@@ -220,6 +225,8 @@ public class ViewTests : GameTest
 	public void Job19_Review_FromThreePassedLevelsAWinAsksAndRatingGivesTenCoinsOnce()
 	{
 		StartGame(2);
+		Scenes.BuildPersistent();
+		Host.Step(Frame);
 		Pass(2);
 		GameFacade.instance.showWin();
 		Host.Step(Frame);
