@@ -17,8 +17,6 @@ public class HitTextController : MonoBehaviour
         {
             textMesh = gameObject.GetComponent<tk2dTextMesh>();
         }
-
-        return;
     }
 
     private void Update()
@@ -35,8 +33,6 @@ public class HitTextController : MonoBehaviour
         {
             UnityEngine.Object.Destroy(gameObject);
         }
-
-        return;
     }
 
     public void SetText(float score)
@@ -52,13 +48,5 @@ public class HitTextController : MonoBehaviour
         textMesh.scale = new Vector3(scaleTo, scaleTo, 1f);
         textMesh.text = score.ToString();
         textMesh.Commit();
-        return;
     }
-
-    public HitTextController()
-        : base()
-    {
-        return;
-    }
-
 }

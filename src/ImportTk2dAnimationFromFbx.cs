@@ -23,8 +23,7 @@ public class ImportTk2dAnimationFromFbx : MonoBehaviour
         {
             string pathToAtlasCol = "Atlasses/" + atlasCollectionName + "Data/data";
             tk2dSpriteCollectionData tkAtlasCollectionLoad = (tk2dSpriteCollectionData)Resources.Load(pathToAtlasCol, typeof(tk2dSpriteCollectionData));
-            Transform[] array = bonesObject;
-            foreach (Transform bone in array)
+            foreach (Transform bone in bonesObject)
             {
                 // GetComponentsInChildren includes the root's own transform.
                 if (bone != this.transform)
@@ -57,23 +56,18 @@ public class ImportTk2dAnimationFromFbx : MonoBehaviour
             }
         }
 
-        if (((bool)animation.GetClip(animationName)))
+        if (animation.GetClip(animationName))
         {
             animation.Play(animationName);
         }
-
-        return;
     }
 
     private void Update()
     {
         // Restarting whenever playback stops keeps the clip looping whatever its wrap mode.
-        if (!animation.isPlaying && ((bool)animation.GetClip(animationName)))
+        if (!animation.isPlaying && animation.GetClip(animationName))
         {
             animation.Play(animationName);
         }
-
-        return;
     }
-
 }

@@ -41,18 +41,9 @@ public class SmoothFollow : MonoBehaviour
     {
         transform.eulerAngles = new Vector3(rotX, 0f, 0f);
         transform.position = new Vector3(0f, 6.8f, 0f);
-        return;
     }
 
     private void Update()
     {
-        return;
     }
-
-    public SmoothFollow()
-        : base()
-    {
-        return;
-    }
-
 }
