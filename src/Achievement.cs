@@ -58,12 +58,11 @@ public class Achievement
             // Runs on every write, even when the value does not change.
             check();
 
-            string nameA = type.ToString();
             // Uses the state that check() left. Example: state eOpenFirst, secondLevel 60 and
             // value 30 give 30 / 60 * 100 = 50.
-            float per = (float)this._currentValue / (float)GetLimitByState(this.state) * 100;
+            float per = (float)_currentValue / GetLimitByState(state) * 100;
             Debug.Log("Set Acivments from ...");
-            PlayGameServices.incrementAchievement(nameA, (int)per);
+            PlayGameServices.incrementAchievement(type.ToString(), (int)per);
         }
     }
 
@@ -125,9 +124,7 @@ public class Achievement
             {
                 GameFacade.instance.player.addScore(Player.ScoreType.eThirdAchiev, GameConstants.ScoreTypeToInt[Player.ScoreType.eThirdAchiev]);
                 state = AchievementState.eOpenThird;
-                string nameA = type.ToString();
-                string state2 = state.ToString();
-                SetAchiev(nameA, state2);
+                SetAchiev(type.ToString(), state.ToString());
                 if (UiController.Instance)
                 {
                     UiController.Instance.ShowAchievementPopup(this);
@@ -143,9 +140,7 @@ public class Achievement
             // Score is given once on entering this tier, but state and unlock are reapplied on
             // every call within it.
             state = AchievementState.eOpenSecond;
-            string nameA = type.ToString();
-            string state2 = state.ToString();
-            SetAchiev(nameA, state2);
+            SetAchiev(type.ToString(), state.ToString());
             // The popup shows only when the value equals the threshold exactly, so jumping past it
             // shows nothing.
             if (currentValue == secondLevel)
@@ -163,9 +158,7 @@ public class Achievement
                 GameFacade.instance.player.addScore(Player.ScoreType.eFirstAchiev, GameConstants.ScoreTypeToInt[Player.ScoreType.eFirstAchiev]);
             }
             state = AchievementState.eOpenFirst;
-            string nameA = type.ToString();
-            string state2 = state.ToString();
-            SetAchiev(nameA, state2);
+            SetAchiev(type.ToString(), state.ToString());
             if (currentValue == firstLevel)
             {
                 if (UiController.Instance)

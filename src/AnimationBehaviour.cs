@@ -88,7 +88,6 @@ public class AnimationBehaviour : MonoBehaviour
         }
         swipeAndPinchZoom = mainCamera.GetComponent<SwipeAndPinchZoom>();
         swipeAndPinchZoom.PauseUpdate = true;
-        Vector3 targetVector3 = GameFacade.instance.playerController.transform.position;
         Vector3 start = mainCamera.transform.position;
         Vector3 end = _animationHandler.transform.position;
         Debug.Log(string.Format("Trying to animate, start:{0}, end:{1}", start.ToString(), end.ToString()));

@@ -46,7 +46,6 @@ public class AskForReview : MonoBehaviour
 
 	private void EtceteraManagerOnAlertButtonClickedEvent(string s)
 	{
-		int k = 0;
 		// An empty language selects the English button labels; any other value matches the second
 		// label set.
 		if (SplashController._language == string.Empty)
@@ -61,7 +60,6 @@ public class AskForReview : MonoBehaviour
 						return;
 					}
 					_isRateClicked = true;
-		            k = 1;
 					PlayerInfo.instance.coin = PlayerInfo.instance.coin + 10;
 		            PlayerInfo.instance.Save();
 					break;
@@ -71,14 +69,12 @@ public class AskForReview : MonoBehaviour
 						return;
 					}
 					_isDontAskClicked = true;
-		            k = 2;
 					break;
 				case "Remind me later":
 					if (_isReminMeClicked)
 					{
 						return;
 					}
-					k = 3;
 					_isReminMeClicked = true;
 					break;
 			}
@@ -94,7 +90,6 @@ public class AskForReview : MonoBehaviour
 		                 return;
 		            }
 		            _isRateClicked = true;
-		            k = 1;
 		            PlayerInfo.instance.coin = PlayerInfo.instance.coin + 10;
 		            PlayerInfo.instance.Save();
 		            break;
@@ -103,13 +98,11 @@ public class AskForReview : MonoBehaviour
 		                 return;
 		            }
 		            _isDontAskClicked = true;
-		            k = 2;
 		            break;
 		        case "РќР°РїРѕРјРЅРёС‚СЊ РїРѕР·Р¶Рµ":
 		            if (_isReminMeClicked) {
 		                 return;
 		            }
-		            k = 3;
 		            _isReminMeClicked = true;
 		            break;
 			}

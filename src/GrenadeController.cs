@@ -71,7 +71,7 @@ public class GrenadeController : MonoBehaviour
 
     private float distanceToTarget(Vector3 posFrom, Vector3 posWhere)
     {
-        return Vector3.Distance(posFrom, posWhere); ;
+        return Vector3.Distance(posFrom, posWhere);
     }
 
     private float neededSpeed(Vector3 posFrom, Vector3 posWhere)

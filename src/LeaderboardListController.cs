@@ -17,7 +17,7 @@ public class LeaderboardListController : MonoBehaviour, MGListController
 	private List<FriendInfo> facebookFriends;
 	float redrawTimer;
 
-	System.Random _random = new System.Random ((int)System.Environment.TickCount);
+	System.Random _random = new System.Random (System.Environment.TickCount);
 
 
 	

@@ -55,7 +55,6 @@ public class PlistLoader : MonoBehaviour
 			yield return www;
 			if (www.error != null)
 			{
-				string errorString = www.error;
 				yield break;
 			}
 

@@ -32,7 +32,6 @@ public class RandomExplosions : MonoBehaviour {
       // Turning it off before on restarts the effect even if the last one is still playing.
       _explosionPrefab.SetActive(false);
       _explosionPrefab.SetActive(true);
-      float lastTime = Time.time;
       yield return new WaitForSeconds(Random.Range(_minDelay, _maxDelay));
     }
   }

@@ -34,10 +34,8 @@ public class RandomSeaguls : MonoBehaviour {
 		// forward at 2 units per second until stopped.
 		Vector3 randPosition = new Vector3(Random.Range(-7f, 7f), 4, cameraTransform.position.z - 3);
 		transform.position = randPosition;
-		float time = 0;
 		while (true){
 			transform.Translate(0, 0, Time.deltaTime * 2);
-			time+=Time.deltaTime;
 			yield return null;
 		}
 	}

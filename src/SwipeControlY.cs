@@ -55,7 +55,7 @@ public class SwipeControlY : MonoBehaviour {
 		partFactor = 1f / partWidth;	
 		// The order matters. smoothValue keeps the old currentValue before startValue replaces it,
 		// so smoothing slides from the old page to the start page.
-		smoothValue = (float)currentValue;	
+		smoothValue = currentValue;	
 		currentValue = startValue;
                        
 		if (mouseRect != new Rect (0, 0, 0, 0)) 
@@ -133,7 +133,7 @@ public class SwipeControlY : MonoBehaviour {
 					// y is flipped to GUI coordinates, with the origin at top left, to match
 					// mouseRect. The inverse matrix then maps the point into rect space.
 					pos = new Vector3(Input.mousePosition[0], Screen.height - Input.mousePosition[1], 0f);
-					tPos = (Vector2)matrix.inverse.MultiplyPoint3x4(pos);
+					tPos = matrix.inverse.MultiplyPoint3x4(pos);
 					// A drag counts only if it began inside mouseRect. It keeps tracking even
 					// after the pointer leaves the rect.
 					if (Input.GetMouseButtonDown(0) && mouseRect.Contains(tPos)) 
@@ -225,7 +225,7 @@ public class SwipeControlY : MonoBehaviour {
 					// Only the first five finger ids are tracked.
 					if (touch.fingerId >= fingerStartArea.Length) continue;
 					pos = new Vector3(touch.position.x, Screen.height - touch.position.y, 0f);
-					tPos = (Vector2)matrix.inverse.MultiplyPoint3x4(pos);
+					tPos = matrix.inverse.MultiplyPoint3x4(pos);
 					if (touch.phase == TouchPhase.Began && mouseRect.Contains(tPos)) 
 					{                
 						fingerStartArea[touch.fingerId] = 1;
@@ -294,7 +294,7 @@ public class SwipeControlY : MonoBehaviour {
 			{
 				// Smoothing runs only while nothing is dragging. Its step uses real time, so
 				// timeScale does not affect it.
-				smoothValue = Mathf.SmoothDamp(smoothValue, (float)currentValue, ref yVelocity, 0.3f, maxSpeed, Time.realtimeSinceStartup - realtimeStamp);
+				smoothValue = Mathf.SmoothDamp(smoothValue, currentValue, ref yVelocity, 0.3f, maxSpeed, Time.realtimeSinceStartup - realtimeStamp);
 			}
 
 			realtimeStamp = Time.realtimeSinceStartup; //apparently facebook iOS app uses a modified version of Unity that uses Time.realtimeSinceStartup
