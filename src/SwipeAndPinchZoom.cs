@@ -381,9 +381,9 @@ public class SwipeAndPinchZoom : MonoBehaviour
 		}
 	}
 
-	private static float ClampPosition(float angle, float min, float max)
+	private static float ClampPosition(float position, float min, float max)
 	{
-		return Mathf.Clamp(angle, min, max);
+		return Mathf.Clamp(position, min, max);
 	}
 
 	public void Reset()

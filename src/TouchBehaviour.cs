@@ -15,13 +15,13 @@ public class TouchBehaviour : BaseBehaviour
         // and check if it's touched.
         if (collider == null)
         {
-            BoxCollider wb = gameObject.AddComponent<BoxCollider>();
+            BoxCollider boxCollider = gameObject.AddComponent<BoxCollider>();
 
-            Vector3 ex = wb.extents;
+            Vector3 extents = boxCollider.extents;
             // Extents are half-sizes, so this fixes the box depth at 0.4 units and gives flat
             // objects a surface a ray can hit.
-            ex.z = 0.2f;
-            wb.extents = ex;
+            extents.z = 0.2f;
+            boxCollider.extents = extents;
         }
     }
 

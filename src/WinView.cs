@@ -219,15 +219,15 @@ public class WinView : MonoBehaviour
 	{
 		// The tracked level is currentLevel + 2, capped at 30. For example, 5 gives 7, and 29
 		// gives 30.
-		int temp = PlayerInfo.instance.currentLevel + 2;
+		int trackedLevel = PlayerInfo.instance.currentLevel + 2;
 
-		if(temp > 30)
-			temp = 30;
+		if(trackedLevel > 30)
+			trackedLevel = 30;
 
 		Debug.Log("!!!!" + PlayerInfo.instance.levels.Count);
 		
-		ThumzapSDK.track("levelUp", "{'current_level':\"" + temp + "\"}");
-		Debug.Log("{'current_level':\"" + temp + "\"}");
+		ThumzapSDK.track("levelUp", "{'current_level':\"" + trackedLevel + "\"}");
+		Debug.Log("{'current_level':\"" + trackedLevel + "\"}");
 
 		// This must run before the counts below so the level just won is included.
 		CalculateLevel ();
