@@ -4,7 +4,7 @@ using Xunit;
 public class AchievementTests : GameTest
 {
 	[Fact]
-	public void Job04_Achievements_ProgressRaisesATierWithScoreUnlockAndPopup()
+	public void Achievements_ProgressRaisesATierWithScoreUnlockAndPopup()
 	{
 		GameFacade game = StartGame();
 

@@ -39,7 +39,7 @@ public class ActionTests : GameTest
 	}
 
 	[Fact]
-	public void Job05_Actions_ASequencePlaysItsAnimationsInTurnThenEnds()
+	public void Actions_ASequencePlaysItsAnimationsInTurnThenEnds()
 	{
 		AnimationAction first = Tagged("a", 1);
 		Sequence sequence = new Sequence(first, Tagged("b", 2));

@@ -18,7 +18,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void Job06_Bonus_TouchingTheIconUsesTheNipper()
+	public void Bonus_TouchingTheIconUsesTheNipper()
 	{
 		GameFacade game = StartGame(1);
 		game.player.bonuses.Add(new NipperBonus());
@@ -43,7 +43,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void Job07_Bunker_ThrowsAtThePlayersCellAndPauseFreezesTheGrenade()
+	public void Bunker_ThrowsAtThePlayersCellAndPauseFreezesTheGrenade()
 	{
 		GameFacade game = StartGame(1);
 		int deaths = 0, fatal = 0;
@@ -90,7 +90,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_Plane_InAZoneRowItMarksFliesInAndBombsThePlayer()
+	public void Plane_InAZoneRowItMarksFliesInAndBombsThePlayer()
 	{
 		GameFacade game = StartGame(0);
 		PlaneController plane = Find<PlaneController>();

@@ -42,7 +42,7 @@ public class InputTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_DeathCamera_FliesRoundThePlayerOnDeathAndOrbitsOnFatalDeath()
+	public void DeathCamera_FliesRoundThePlayerOnDeathAndOrbitsOnFatalDeath()
 	{
 		GameFacade game = StartGame(1);
 		SwipeAndPinchZoom zoom = Camera.main.GetComponent<SwipeAndPinchZoom>();
@@ -80,7 +80,7 @@ public class InputTests : GameTest
 	}
 
 	[Fact]
-	public void Job10_CameraControl_DragPinchAndDoubleTapMoveTheCamera()
+	public void CameraControl_DragPinchAndDoubleTapMoveTheCamera()
 	{
 		GameFacade game = StartGame(1);
 		SwipeAndPinchZoom zoom = Camera.main.GetComponent<SwipeAndPinchZoom>();
@@ -126,7 +126,7 @@ public class InputTests : GameTest
 	}
 
 	[Fact]
-	public void Job11_SwipePages_ADragMovesThePagesAndTheySettleOnAPage()
+	public void SwipePages_ADragMovesThePagesAndTheySettleOnAPage()
 	{
 		StartMenu();
 		SwipeController pages = Find<SwipeController>();
@@ -156,7 +156,7 @@ public class InputTests : GameTest
 	}
 
 	[Fact]
-	public void Job12_Slider_DragsTheDotClampedToTheLineAndTellsTheValue()
+	public void Slider_DragsTheDotClampedToTheLineAndTellsTheValue()
 	{
 		StartMenu();
 		SliderController slider = Find<SliderController>();
@@ -190,7 +190,7 @@ public class InputTests : GameTest
 	}
 
 	[Fact]
-	public void Job13_GameButton_SendsTrueOnTouchAndFalseOnRelease()
+	public void GameButton_SendsTrueOnTouchAndFalseOnRelease()
 	{
 		GameObject cameraObject = new GameObject("camera");
 		Camera camera = cameraObject.AddComponent<Camera>();
@@ -220,7 +220,7 @@ public class InputTests : GameTest
 	}
 
 	[Fact]
-	public void Job14_CameraPositing_PlacesAtAnEdgeOffsetOrAScreenFraction()
+	public void CameraPositing_PlacesAtAnEdgeOffsetOrAScreenFraction()
 	{
 		StartGame(1);
 		Camera ui = GameFacade.instance.cameraUI.camera;

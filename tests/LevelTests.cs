@@ -6,7 +6,7 @@ using Xunit;
 public class LevelTests : GameTest
 {
 	[Fact]
-	public void Job01_Config_PlistLoaderCopiesAndParsesTheBundledConfig()
+	public void Config_PlistLoaderCopiesAndParsesTheBundledConfig()
 	{
 		Scenes.BuildPersistent();
 		Host.Step(Frame);
@@ -28,7 +28,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void Job02_LevelStart_GameFacadeBuildsTheFieldPlacesThePlayerAndArmsThePlane()
+	public void LevelStart_GameFacadeBuildsTheFieldPlacesThePlayerAndArmsThePlane()
 	{
 		GameFacade game = StartGame(3);
 
@@ -46,7 +46,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void Job02_LevelStart_MinesFollowTheDifficultyAndSpareTheFirstAndLastRows()
+	public void LevelStart_MinesFollowTheDifficultyAndSpareTheFirstAndLastRows()
 	{
 		StartGame(29);
 		Field field = GameFacade.instance.field;
@@ -64,7 +64,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_Moving_TapsWalkTheSapperRowByRowToTheWin()
+	public void Moving_TapsWalkTheSapperRowByRowToTheWin()
 	{
 		GameFacade game = StartGame(1);
 		List<int> rows = new List<int>();
@@ -88,7 +88,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_Moving_DragsAndTheDeadDoNotWalk()
+	public void Moving_DragsAndTheDeadDoNotWalk()
 	{
 		GameFacade game = StartGame(1);
 		game.model.isDrag = true;

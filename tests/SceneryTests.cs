@@ -14,7 +14,7 @@ public class SceneryTests : GameTest
 	}
 
 	[Fact]
-	public void Job25_Weather_RainOrSunByModeAndLevel()
+	public void Weather_RainOrSunByModeAndLevel()
 	{
 		StartGame(7);
 		Assert.True(Raining());
@@ -27,7 +27,7 @@ public class SceneryTests : GameTest
 	}
 
 	[Fact]
-	public void Job26_Skin_RenderersTakeTheCurrentSkinButTheListedOnes()
+	public void Skin_RenderersTakeTheCurrentSkinButTheListedOnes()
 	{
 		StartGame(1);
 		Host.Step(Frame);
@@ -41,7 +41,7 @@ public class SceneryTests : GameTest
 	}
 
 	[Fact]
-	public void Job27_Scenery_TreesSwaySeagullsFlyAndExplosionsGoOff()
+	public void Scenery_TreesSwaySeagullsFlyAndExplosionsGoOff()
 	{
 		StartGame(1);
 		Seconds(1f);
@@ -69,7 +69,7 @@ public class SceneryTests : GameTest
 	}
 
 	[Fact]
-	public void Job28_Blinking_OnTheTutorialLevelTheHintBlinksUntilStopped()
+	public void Blinking_OnTheTutorialLevelTheHintBlinksUntilStopped()
 	{
 		StartGame(0);
 		Blinking blinking = Find<Blinking>();
@@ -92,7 +92,7 @@ public class SceneryTests : GameTest
 	}
 
 	[Fact]
-	public void Job29_UICameraFade_TheDimmerFadesOutInAboutASecond()
+	public void UICameraFade_TheDimmerFadesOutInAboutASecond()
 	{
 		StartGame(1);
 		tk2dSprite dimmer = Field<tk2dSprite>(Find<UICameraFade>(), "dimmer");
@@ -104,7 +104,7 @@ public class SceneryTests : GameTest
 	}
 
 	[Fact]
-	public void Job30_HitText_ThePointsRiseFadeAndGo()
+	public void HitText_ThePointsRiseFadeAndGo()
 	{
 		GameFacade game = StartGame(1);
 		game.player.addScore(Player.ScoreType.eDestroyed, 40);
@@ -121,7 +121,7 @@ public class SceneryTests : GameTest
 	}
 
 	[Fact]
-	public void Job31_SmoothFollow_PlacesTheCameraRig()
+	public void SmoothFollow_PlacesTheCameraRig()
 	{
 		StartGame(1);
 		Assert.Equal(52f, Camera.main.transform.eulerAngles.x, 3);
@@ -129,7 +129,7 @@ public class SceneryTests : GameTest
 	}
 
 	[Fact]
-	public void Job32_DebugInfo_ShowsVersionAndFpsAndItsButtonTogglesDebug()
+	public void DebugInfo_ShowsVersionAndFpsAndItsButtonTogglesDebug()
 	{
 		Scenes.BuildPersistent();
 		Seconds(1f);
@@ -150,7 +150,7 @@ public class SceneryTests : GameTest
 	}
 
 	[Fact]
-	public void Job33_ImportTk2dAnimation_PutsAtlasSpritesOnTheBonesAndLoopsTheWalk()
+	public void ImportTk2dAnimation_PutsAtlasSpritesOnTheBonesAndLoopsTheWalk()
 	{
 		tk2dSpriteCollectionData sapper = new tk2dSpriteCollectionData();
 		sapper.spriteNames = new[] { "leg3", "body2", "arm1" };
@@ -170,7 +170,7 @@ public class SceneryTests : GameTest
 	}
 
 	[Fact]
-	public void Job34_MoreGames_TheRareButtonIsHidden()
+	public void MoreGames_TheRareButtonIsHidden()
 	{
 		Scenes.BuildPersistent();
 		Host.Step(Frame);

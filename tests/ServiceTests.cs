@@ -11,14 +11,14 @@ public class ServiceTests : GameTest
 	}
 
 	[Fact]
-	public void Job20_PlayGames_SignsInAtStart()
+	public void PlayGames_SignsInAtStart()
 	{
 		Assert.Contains("authenticate", PlayGameServices.asked);
 		Assert.Contains("enableDebugLog True", PlayGameServices.asked);
 	}
 
 	[Fact]
-	public void Job21_Tapjoy_ConnectsAndTurnsEarnedPointsIntoCoins()
+	public void Tapjoy_ConnectsAndTurnsEarnedPointsIntoCoins()
 	{
 		Assert.Contains("RequestTapjoyConnect YOUR_TAPJOY_APP_ID", TapjoyPlugin.asked);
 		Assert.Contains("SetCallbackHandler TapJoyController", TapjoyPlugin.asked);
@@ -37,7 +37,7 @@ public class ServiceTests : GameTest
 	}
 
 	[Fact]
-	public void Job22_Amazon_AReceiptAddsTheCoinsOrLivesOfItsSku()
+	public void Amazon_AReceiptAddsTheCoinsOrLivesOfItsSku()
 	{
 		Scenes.BuildPersistent();
 		Host.Step(Frame);
@@ -54,7 +54,7 @@ public class ServiceTests : GameTest
 	}
 
 	[Fact]
-	public void Job23_Fortumo_PayRequestsTheSkuAndOnlyABilledResponseAddsGoods()
+	public void Fortumo_PayRequestsTheSkuAndOnlyABilledResponseAddsGoods()
 	{
 		FortumoMAnager.instance.Pay("com.zalderex.crazysapperfree.3lifes");
 		PaymentRequest request = MpUtils.requests[0];
@@ -74,7 +74,7 @@ public class ServiceTests : GameTest
 	}
 
 	[Fact]
-	public void Job24_Ads_EverySecondStartRunsAnAd()
+	public void Ads_EverySecondStartRunsAnAd()
 	{
 		for (int start = 0; start < 4; start++)
 		{

@@ -19,7 +19,7 @@ public class ViewTests : GameTest
 	}
 
 	[Fact]
-	public void Job15_WinView_RecordsTheWinOpensTheNextLevelAndItsButtonsLoadScenes()
+	public void WinView_RecordsTheWinOpensTheNextLevelAndItsButtonsLoadScenes()
 	{
 		GameFacade game = StartGame(1);
 		game.showWin();
@@ -79,7 +79,7 @@ public class ViewTests : GameTest
 	}
 
 	[Fact]
-	public void Job16_GameOverView_ShowsScoreSpendsALifeSendsAnalyticsAndRestarts()
+	public void GameOverView_ShowsScoreSpendsALifeSendsAnalyticsAndRestarts()
 	{
 		GameFacade game = StartGame(1);
 		UIGamePanel.Instance.LineProgress = 4;
@@ -147,7 +147,7 @@ public class ViewTests : GameTest
 	}
 
 	[Fact]
-	public void Job17_Hud_ShowsHpAndCoinsAndTheMenuHandlesFailedPurchases()
+	public void Hud_ShowsHpAndCoinsAndTheMenuHandlesFailedPurchases()
 	{
 		StartGame(1);
 		InfoView hud = Find<InfoView>();
@@ -176,7 +176,7 @@ public class ViewTests : GameTest
 	}
 
 	[Fact]
-	public void Job18_Leaderboard_ListsFriendsInvitesAndLoadsPictures()
+	public void Leaderboard_ListsFriendsInvitesAndLoadsPictures()
 	{
 		string picture = Path.Combine(Application.persistentDataPath, "friend.png");
 		File.WriteAllBytes(picture, new byte[] { 137, 80, 78, 71, 1, 2, 3 });
@@ -222,7 +222,7 @@ public class ViewTests : GameTest
 	}
 
 	[Fact]
-	public void Job19_Review_FromThreePassedLevelsAWinAsksAndRatingGivesTenCoinsOnce()
+	public void Review_FromThreePassedLevelsAWinAsksAndRatingGivesTenCoinsOnce()
 	{
 		StartGame(2);
 		Scenes.BuildPersistent();
