@@ -54,7 +54,7 @@ public class AnimationBehaviour : MonoBehaviour
         if (CheckIfAnimationCanBePlayed())
         {
             // Stopped and started by name; renaming the coroutine method breaks both calls.
-            StopCoroutine("AnimatePlayerExplosion2");
+            StopCoroutine("AnimatePlayerDeath");
             if (dummy != null)
             {
                 mainCamera.transform.parent = currParent;
@@ -62,7 +62,7 @@ public class AnimationBehaviour : MonoBehaviour
             }
             // Hands the camera back to the zoom controller before the sequence takes it again.
             ResetMainCamera();
-            StartCoroutine("AnimatePlayerExplosion2");
+            StartCoroutine("AnimatePlayerDeath");
 
         }
     }
@@ -106,7 +106,7 @@ public class AnimationBehaviour : MonoBehaviour
         _animationHandler.AnimationEnded += AnimationHandlerOnAnimationEnded;
     }
 
-    private IEnumerator AnimatePlayerExplosion2()
+    private IEnumerator AnimatePlayerDeath()
     {
         _timeOfLastAnimation = Time.time;
         // Bonus icons for the player's cell are shown here and hidden again after the orbit.
